@@ -83,7 +83,7 @@ public class MusicController : MonoBehaviour
 	
 	public bool IsMusicPlaying ()
 	{
-		return audio.isPlaying;
+		return musicTrackPlayers[currentAudioSource].audio.isPlaying;
 	}
 	
 	#endregion

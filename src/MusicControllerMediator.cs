@@ -1,4 +1,3 @@
-using GameEvents;
 using UnityEngine;
 
 [RequireComponent(typeof(MusicController))]
