@@ -19,7 +19,6 @@ public static class Program
 		{
 			string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 			string argument = words.Length > 1 ? words[1] : "";
-			tk2dUIItem item = Engine.Objects.FirstOrDefault(o => o.name == argument)?.GetComponent<tk2dUIItem>();
 			float seconds;
 			KeyCode key;
 			switch (words.FirstOrDefault() ?? "")
@@ -32,7 +31,7 @@ public static class Program
 				case "key" when Enum.TryParse(argument, out key):
 					Engine.ReleaseKey(key);
 					break;
-				case "click" when item != null:
+				case "click" when Engine.Objects.FirstOrDefault(o => o.name == argument)?.GetComponent<tk2dUIItem>() is tk2dUIItem item:
 					item.Click();
 					break;
 				case "load":
