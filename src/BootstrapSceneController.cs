@@ -22,7 +22,7 @@ public class BootstrapSceneController : MonoBehaviour
 		Screen.lockCursor = true;
 		
 		Application.targetFrameRate = 60;
-		QualitySettings.vSyncCount = 2;
+		QualitySettings.vSyncCount = 0;
 		
 		Resolution currentScreenResolution = Screen.currentResolution;
 		// Switches to full screen at the monitor's current resolution and refresh rate.

@@ -29,6 +29,7 @@ public static class TweenUtils {
                     0.0f
                 );
                 textElement.color = colorToUse;
+                textElement.Commit();
             }
             else if (spriteElement != null) {
                 colorToUse = new Color(
@@ -54,7 +55,7 @@ public static class TweenUtils {
     /// skipped without shifting the stagger of the others.
     /// </summary>
     public static void FadeElementsToZeroAlpha(GameObject[] elementsToTween, float duration, EaseType easing, float delayBetweenItems, float initialDelay, bool useIndependentTimeScale, TweenDelegate.TweenCallback onComplete) {
-        for (int i = 0, l = elementsToTween.Length; i < l; ++i) {
+        for (int i = 0, l = CountUpToLastTweenable(elementsToTween); i < l; ++i) {
             GameObject element = elementsToTween[i];
             tk2dTextMesh textElement = element.GetComponent<tk2dTextMesh>();
             tk2dBaseSprite spriteElement = element.GetComponent<tk2dBaseSprite>();
@@ -81,18 +82,19 @@ public static class TweenUtils {
 
             TweenParms itemTweenParams = new TweenParms()
                                 .Prop("color", colorToUse)
-                                .Delay(initialDelay + (i * delayBetweenItems));
+                                .Delay(initialDelay + (i * delayBetweenItems))
+                                .Ease(easing);
             // Time-scale-independent updates keep the fade running while Time.timeScale is 0.
             if (useIndependentTimeScale) itemTweenParams.UpdateType(UpdateType.TimeScaleIndependentUpdate);
 
-            // The callback goes only on the last index, which starts last and so ends last when
-            // all tweens share one duration. An empty array starts no tweens and never calls
-            // onComplete.
+            // The callback goes only on the last index, the last element with a text mesh or
+            // sprite, which starts last and so ends last when all tweens share one duration. An
+            // array with no such element starts no tweens and never calls onComplete.
             if (i == l - 1 && onComplete != null) {
                 itemTweenParams.OnComplete(onComplete);
             }
             if (textElement != null) {
-                HOTween.To(textElement, duration, itemTweenParams);
+                HOTween.To(textElement, duration, itemTweenParams.OnUpdate(textElement.Commit));
             } 
             else if (spriteElement != null) {
                 HOTween.To(spriteElement, duration, itemTweenParams);
@@ -112,7 +114,7 @@ public static class TweenUtils {
     /// callback rules as the fade to zero.
     /// </summary>
     public static void FadeElementsToFullAlpha(GameObject[] elementsToTween, float duration, EaseType easing, float delayBetweenItems, float initialDelay, bool useIndependentTimeScale, TweenDelegate.TweenCallback onComplete) {
-        for (int i = 0, l = elementsToTween.Length; i < l; ++i) {
+        for (int i = 0, l = CountUpToLastTweenable(elementsToTween); i < l; ++i) {
             GameObject element = elementsToTween[i];
             tk2dTextMesh textElement = element.GetComponent<tk2dTextMesh>();
             tk2dBaseSprite spriteElement = element.GetComponent<tk2dBaseSprite>();
@@ -139,7 +141,8 @@ public static class TweenUtils {
 
             TweenParms itemTweenParams = new TweenParms()
                                 .Prop("color", colorToUse)
-                                .Delay(initialDelay + (i * delayBetweenItems));
+                                .Delay(initialDelay + (i * delayBetweenItems))
+                                .Ease(easing);
 
             if (i == l - 1) {
                 if (onComplete != null) {
@@ -150,7 +153,7 @@ public static class TweenUtils {
             if (useIndependentTimeScale) itemTweenParams.UpdateType(UpdateType.TimeScaleIndependentUpdate);
 
             if (textElement != null) {
-                HOTween.To(textElement, duration, itemTweenParams);
+                HOTween.To(textElement, duration, itemTweenParams.OnUpdate(textElement.Commit));
             }
             else if (spriteElement != null) {
                 HOTween.To(spriteElement, duration, itemTweenParams);
@@ -163,7 +166,7 @@ public static class TweenUtils {
     /// variant has no time-scale-independent option.
     /// </summary>
     public static void ColorTweenElements(GameObject[] elementsToTween, Color toColour, float duration, EaseType easing, float delayBetweenItems, float initialDelay, TweenDelegate.TweenCallback onComplete) {
-        for (int i = 0, l = elementsToTween.Length; i < l; ++i) {
+        for (int i = 0, l = CountUpToLastTweenable(elementsToTween); i < l; ++i) {
             GameObject element = elementsToTween[i];
             tk2dTextMesh textElement = element.GetComponent<tk2dTextMesh>();
             tk2dBaseSprite spriteElement = element.GetComponent<tk2dBaseSprite>();
@@ -172,17 +175,28 @@ public static class TweenUtils {
 
             TweenParms itemTweenParams = new TweenParms()
                                 .Prop("color", toColour)
-                                .Delay(initialDelay + (i * delayBetweenItems));
+                                .Delay(initialDelay + (i * delayBetweenItems))
+                                .Ease(easing);
 
             if (i == l - 1)
                 itemTweenParams.OnComplete(onComplete);
 
             if (textElement != null) {
-                HOTween.To(textElement, duration, itemTweenParams);
+                HOTween.To(textElement, duration, itemTweenParams.OnUpdate(textElement.Commit));
             } 
             else if (spriteElement != null) {
                 HOTween.To(spriteElement, duration, itemTweenParams);
             }
         }
+    }
+
+    /// <summary>
+    /// The number of elements up to the last one with a text mesh or sprite, so that the loops
+    /// above end on an element that takes the onComplete callback.
+    /// </summary>
+    private static int CountUpToLastTweenable(GameObject[] elements) {
+        int l = elements.Length;
+        while (l > 0 && elements[l - 1].GetComponent<tk2dTextMesh>() == null && elements[l - 1].GetComponent<tk2dBaseSprite>() == null) --l;
+        return l;
     }
 }

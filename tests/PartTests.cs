@@ -48,7 +48,7 @@ public class PartTests : SceneTest
 		text.color = new Color(1f, 0f, 0f, 1f);
 		tk2dSprite sprite = new GameObject("Sprite").AddComponent<tk2dSprite>();
 		sprite.color = new Color(0f, 1f, 0f, 1f);
-		GameObject[] elements = { text.gameObject, new GameObject("Bare"), sprite.gameObject };
+		GameObject[] elements = { text.gameObject, new GameObject("Bare"), sprite.gameObject, new GameObject("BareLast") };
 		int completed = 0;
 
 		TweenUtils.FadeElementsToZeroAlpha(elements, 1f, 1f, 0f, false, () => completed++);
@@ -66,6 +66,9 @@ public class PartTests : SceneTest
 
 		TweenUtils.InstantlyFadeElementsToZeroAlpha(elements);
 		Assert.Equal((new Color(0f, 0f, 1f, 0f), new Color(0f, 0f, 1f, 0f)), (text.color, sprite.color));
+		TweenUtils.FadeElementsToFullAlpha(elements, 1f, 0f, 0f, false, () => completed++);
+		Engine.Run(1f);
+		Assert.Equal(3, completed);
 	}
 
 	[Fact]

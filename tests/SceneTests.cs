@@ -13,7 +13,7 @@ public class SceneTests : SceneTest
 		Boot();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Screen.lockCursor);
-		Assert.Equal((60, 2), (Application.targetFrameRate, QualitySettings.vSyncCount));
+		Assert.Equal((60, 0), (Application.targetFrameRate, QualitySettings.vSyncCount));
 		Assert.Equal((Screen.currentResolution.width, Screen.currentResolution.height, true), (Screen.width, Screen.height, Screen.fullScreen));
 		Assert.Null(Find("Bootstrap"));
 		Assert.NotNull(Find("TitleScreen"));
