@@ -26,7 +26,7 @@ public class BootstrapSceneController : MonoBehaviour
 		
 		Resolution currentScreenResolution = Screen.currentResolution;
 		// Switches to full screen at the monitor's current resolution and refresh rate.
-		Screen.SetResolution((int)currentScreenResolution.width, (int)currentScreenResolution.height, true, currentScreenResolution.refreshRate);
+		Screen.SetResolution(currentScreenResolution.width, currentScreenResolution.height, true, currentScreenResolution.refreshRate);
 	}
 	
 	#endregion
